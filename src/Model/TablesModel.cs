@@ -105,6 +105,23 @@ namespace RenteVan.Model
 
     }
 
+    public class TicketModel
+    {
+        public string name { get; set; }
+        public string email { get; set; }
+        public string phone { get; set; }
+        public string subject { get; set; }
+        public string type { get; set; }
+        public string description { get; set; }
+        public long group_id { get; set; }
+        public int status { get; set; }
+        public int priority { get; set; }
+        public int source { get; set; }
+        public List<string> cc_emails { get; set; }
+        public List<string> tags { get; set; }
+        public TicketModel_Custom custom_fields { get; set; }
+    }
+
     /// <summary>
     /// Ticket form fields; names are kept lower case and must match what the server expects.
     /// </summary>
@@ -125,6 +142,18 @@ namespace RenteVan.Model
         public int iStatus { get; set; }
         [JsonProperty]
         public string Message { get; set; }
+    }
+
+    public class m_Device
+    {
+        public string device { get; set; }
+        public string deviceName { get; set; }
+        public string deviceType { get; set; }
+        public string idiom { get; set; }
+        public string manufacturer { get; set; }
+        public string platform { get; set; }
+        public string version { get; set; }
+        public string MODE { get; set; }
     }
 
     public class VersionResponse
