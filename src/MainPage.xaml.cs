@@ -120,9 +120,8 @@ namespace RenteVan
                                     O_Product.Clear();
                                     // The prefix test runs in memory on at most 500 rows from the
                                     // Contains query. A code that starts with the text but falls
-                                    // outside those 500 rows is not shown. The stored CODE is
-                                    // compared as it is, against the upper-cased input.
-                                    dbConstants.SqliteCon.Table<PRODUCT>().Where(x => x.CODE.ToUpper().Contains(txtSerach.Text.ToUpper())).Take(500).ToList().Where(X => X.CODE.StartsWith(txtSerach.Text.ToUpper())).ToList().ForEach(O_Product.Add);
+                                    // outside those 500 rows is not shown.
+                                    dbConstants.SqliteCon.Table<PRODUCT>().Where(x => x.CODE.ToUpper().Contains(txtSerach.Text.ToUpper())).Take(500).ToList().Where(X => X.CODE.ToUpper().StartsWith(txtSerach.Text.ToUpper())).ToList().ForEach(O_Product.Add);
                                     break;
                                 default:
                                     break;
@@ -145,7 +144,7 @@ namespace RenteVan
                                     O_Product.Clear();
                                     // Uses the same two-step filter as the code search, here
                                     // applied to NAME.
-                                    dbConstants.SqliteCon.Table<PRODUCT>().Where(x => x.NAME.ToUpper().Contains(txtSerach.Text.ToUpper())).Take(500).ToList().Where(X => X.NAME.StartsWith(txtSerach.Text.ToUpper())).ToList().ForEach(O_Product.Add);
+                                    dbConstants.SqliteCon.Table<PRODUCT>().Where(x => x.NAME.ToUpper().Contains(txtSerach.Text.ToUpper())).Take(500).ToList().Where(X => X.NAME.ToUpper().StartsWith(txtSerach.Text.ToUpper())).ToList().ForEach(O_Product.Add);
                                     break;
                                 default:
                                     break;
@@ -251,7 +250,7 @@ namespace RenteVan
                 {
                     PRODUCT _product = (PRODUCT)lsData.SelectedItem;
 
-                    string action = await DisplayActionSheet(_product.CODE_NAME + System.Environment.NewLine + " Page No: " + _product.PAGE, "Cancel", "More Info", new string[] { "TD", "MSDS","On Web"});
+                    string action = await DisplayActionSheet(_product.CODE_NAME + System.Environment.NewLine + " Page No: " + _product.PAGE, "Cancel", "More Info", new string[] { "TD", "MSDS","On Web", "Support"});
                     string WebUrl = string.Empty;
                     switch (action)
                     {

@@ -154,11 +154,12 @@ namespace RenteVan.View
                 tiket.status = 2;
                 tiket.priority = 1;
                 tiket.description =    txtBody.Text;
-                // The copy field is split on commas only. Each piece is added as typed, without
-                // trimming, and an empty field still adds one entry.
                 foreach (var s in txtCCMail.Text.Split(','))
                 {
-                    tiket.cc_emails.Add(s);
+                    if (s.Trim().Length > 0)
+                    {
+                        tiket.cc_emails.Add(s.Trim());
+                    }
                 }
 
                 tiket.source = 2;

@@ -196,14 +196,11 @@ namespace Phone
                     case Button button:
                         Console.WriteLine((name ?? "Button") + ": [" + button.Text + "]");
                         break;
-                    case Entry entry when name != null:
-                        Console.WriteLine(name + ": " + (string.IsNullOrEmpty(entry.Text) ? "(" + entry.Placeholder + ")" : entry.Text));
-                        break;
-                    case Editor editor when name != null:
-                        Console.WriteLine(name + ": " + (string.IsNullOrEmpty(editor.Text) ? "(" + editor.Placeholder + ")" : editor.Text));
+                    case InputView input when name != null:
+                        Console.WriteLine(name + ": " + Shown(input.Text, input.Placeholder));
                         break;
                     case Picker picker when name != null:
-                        Console.WriteLine(name + ": " + (picker.SelectedItem ?? "(" + picker.Title + ")"));
+                        Console.WriteLine(name + ": " + Shown((string)picker.SelectedItem, picker.Title));
                         break;
                     case ListView list when name != null:
                         Console.WriteLine(name + ":");
@@ -221,6 +218,14 @@ namespace Phone
                         break;
                 }
             }
+        }
+
+        /// <summary>
+        /// An empty field shows its hint in brackets.
+        /// </summary>
+        static string Shown(string text, string hint)
+        {
+            return string.IsNullOrEmpty(text) && !string.IsNullOrEmpty(hint) ? "(" + hint + ")" : text;
         }
 
         public void Dispose()

@@ -19,10 +19,10 @@ namespace RenteVan.Tests
         [Theory]
         [InlineData("Code", "Equal", "gm001-500g", new[] { "GM001-500G" })]
         [InlineData("Code", "Contains", "M001", new[] { "GM001-500G", "gm0015" })]
-        [InlineData("Code", "Start With", "tc1", new[] { "TC100" })]
+        [InlineData("Code", "Start With", "gm00", new[] { "GM001-500G", "gm0015" })]
         [InlineData("Description", "Equal", "agar powder", new[] { "GM001-500G" })]
         [InlineData("Description", "Contains", "broth", new[] { "gm0015", "TC100" })]
-        [InlineData("Description", "Start With", "mrs", new[] { "TC100" })]
+        [InlineData("Description", "Start With", "aga", new[] { "GM001-500G" })]
         public void SearchFindsStoredRows(string value, string operation, string text, string[] codes)
         {
             Store(Catalogue);
