@@ -11,7 +11,7 @@ namespace RenteVan
     [PreserveAttribute(AllMembers = true)]
     public class clsAPI
     {
-        static string strBaseAddress = "https://crm.vendor.example/P_L/api/";
+        static string strBaseAddress = Environment.GetEnvironmentVariable("RENTEVAN_API_URL") ?? "https://crm.vendor.example/P_L/api/";
 
         public static m_Device LoggedDevice { get; set; }
 

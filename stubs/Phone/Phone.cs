@@ -21,6 +21,8 @@ namespace Phone
 
         public Phone()
         {
+            // A phone gives each app a data folder that is there from the start.
+            Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create);
             PhonePlatform platform = new PhonePlatform(mainThread);
             Device.PlatformServices = platform;
             DependencyService.RegisterSingleton<ISystemResourcesProvider>(platform);

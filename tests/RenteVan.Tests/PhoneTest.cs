@@ -1,8 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using eTracker.Database;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.Hosting;
+using Newtonsoft.Json;
 using RenteVan.Model;
 using Xunit;
 
@@ -18,15 +23,30 @@ namespace RenteVan.Tests
     {
         readonly TextWriter console = Console.Out;
         readonly StringWriter screen = new StringWriter();
-        protected readonly Phone.Phone phone;
+        protected Phone.Phone phone;
         protected readonly string started;
+
+        static PhoneTest()
+        {
+            Environment.SetEnvironmentVariable("RENTEVAN_API_URL", ApiServer.Url + "/P_L/api/");
+        }
 
         protected PhoneTest()
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory().FullName);
             Console.SetOut(screen);
+            started = Start();
+        }
+
+        /// <summary>
+        /// Starts the app again, on the same database, and returns what it shows first.
+        /// </summary>
+        protected string Start()
+        {
+            phone?.Dispose();
+            screen.GetStringBuilder().Clear();
             phone = new Phone.Phone();
-            started = screen.ToString();
+            return screen.ToString();
         }
 
         protected string Say(params string[] lines)
@@ -63,6 +83,38 @@ namespace RenteVan.Tests
         {
             phone.Dispose();
             Console.SetOut(console);
+        }
+    }
+
+    /// <summary>
+    /// The stand-in API server, run in this process on the free port that RENTEVAN_API_URL names
+    /// for every test, from its start until it is disposed.
+    /// </summary>
+    public sealed class ApiServer : IDisposable
+    {
+        public static readonly string Url = "http://127.0.0.1:" + FreePort();
+        public static readonly Product_Response Catalogue = JsonConvert.DeserializeObject<Product_Response>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "catalogue.json")));
+        readonly WebApplication app;
+
+        public ApiServer()
+        {
+            app = Server.Program.Build(new[] { "--urls", Url, "--contentRoot", AppContext.BaseDirectory, "--Logging:LogLevel:Default", "None" });
+            app.Start();
+        }
+
+        static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public void Dispose()
+        {
+            app.StopAsync().Wait();
+            ((IDisposable)app).Dispose();
         }
     }
 }
