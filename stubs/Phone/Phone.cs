@@ -94,18 +94,15 @@ namespace Phone
             string verb = words.Length > 0 ? words[0] : "";
             string name = words.Length > 1 ? words[1] : "";
             string text = words.Length > 2 ? words[2] : "";
-            object view = verb == "tap" ? Find(line.Substring(3).Trim()) : Top.FindByName(name);
+            string rest = line.Substring(verb.Length).Trim();
+            object view = verb == "tap" ? Find(rest) : Top.FindByName(name);
             switch (verb)
             {
                 case "type" when view is InputView input:
                     input.Text = text;
                     break;
-                case "pick" when view is Picker picker:
-                    if (!picker.Items.Contains(text))
-                    {
-                        Console.WriteLine(name + " has no item " + text);
-                    }
-                    picker.SelectedItem = picker.Items.FirstOrDefault(i => i == text) ?? picker.SelectedItem;
+                case "pick" when view is Picker picker && picker.Items.Contains(text):
+                    picker.SelectedItem = text;
                     break;
                 case "tap" when view is Button button:
                     ((IButtonController)button).SendClicked();
@@ -126,7 +123,7 @@ namespace Phone
                 case "pick":
                 case "tap":
                 case "enter":
-                    Console.WriteLine("No " + (verb == "tap" ? line.Substring(3).Trim() : name) + " to " + verb + " on this page");
+                    Console.WriteLine("No " + (verb == "pick" || verb == "tap" ? rest : name) + " to " + verb + " on this page");
                     break;
                 default:
                     Console.WriteLine("Commands: type NAME TEXT, pick NAME ITEM, tap NAME, enter NAME, row N, quit");
