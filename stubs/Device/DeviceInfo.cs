@@ -24,7 +24,7 @@ namespace Xamarin.Essentials
 
         public static string Manufacturer => "Unknown";
 
-        public static string Platform => RuntimeInformation.IsOSPlatform(OSPlatform.Linux) ? "Linux" : Environment.OSVersion.Platform.ToString();
+        public static string Platform => Environment.OSVersion.Platform.ToString();
 
         public static string VersionString => RuntimeInformation.OSDescription;
     }
