@@ -23,7 +23,7 @@ namespace RenteVan.Tests
     {
         readonly TextWriter console = Console.Out;
         readonly StringWriter screen = new StringWriter();
-        protected Phone.Phone phone;
+        Phone.Phone phone;
         protected readonly string started;
 
         static PhoneTest()
