@@ -43,7 +43,7 @@ namespace RenteVan
                 resObj.Message = ex.Message;
             }
 
-            finally { client = null; }
+            finally { client.Dispose(); }
 
             return resObj;
         }
@@ -72,7 +72,7 @@ namespace RenteVan
                 resObj.Message = ex.Message;
             }
 
-            finally { client = null; }
+            finally { client.Dispose(); }
 
             return resObj;
         }
@@ -96,7 +96,7 @@ namespace RenteVan
             {
                 throw ex;
             }
-            finally { client = null; }
+            finally { client.Dispose(); }
         }
     }
 }

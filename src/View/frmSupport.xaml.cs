@@ -170,7 +170,15 @@ namespace RenteVan.View
                 tiket.custom_fields.lot_no = txtLotNumber.Text;
                 // Fixed tag that marks tickets raised from this app.
                 tiket.tags.Add("ValmeVan Price List App");
-                await clsAPI.CreteTicket(tiket);
+                TicketResponse _Response = await clsAPI.CreteTicket(tiket);
+                if (_Response.iStatus == 1)
+                {
+                    await DisplayAlert("Success", "Ticket Raised Successfully !", "Ok");
+                }
+                else
+                {
+                    await DisplayAlert("Something Goes Wrong !", "Unable to Raise Ticket " + _Response.Message, "Ok");
+                }
             }
             catch (Exception ex)
             {

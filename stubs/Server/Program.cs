@@ -1,6 +1,7 @@
 // Stands in for the vendor's product and ticket API, which can't be reached from here. The
 // catalogue is catalogue.json in the content root, read on each request, so editing it publishes
-// a new version; tickets are kept in memory, numbered and written to the console.
+// a new version; tickets are kept in memory, numbered and written to the console, and one whose
+// email is not an address is refused.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -45,6 +46,10 @@ namespace Server
 
             app.MapPost("/P_L/api/Ticket/Raise", (JsonObject ticket) =>
             {
+                if (!((string)ticket["email"]).Contains('@'))
+                {
+                    return new JsonObject { ["iStatus"] = 0, ["Message"] = "email must be an address" };
+                }
                 int number;
                 lock (tickets)
                 {

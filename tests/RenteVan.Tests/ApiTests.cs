@@ -57,6 +57,7 @@ namespace RenteVan.Tests
                 Assert.Contains("** Required: Subject is Empty", shown);
 
                 shown = Say("Ok", "type txtSubject Quote", "tap btnTicketCreate");
+                Assert.Contains("** Success: Ticket Raised Successfully !", shown);
                 string line = shown.Split(Environment.NewLine).Single(l => l.StartsWith("Ticket "));
                 Assert.StartsWith("Ticket 1: ", line);
                 TicketModel ticket = JsonConvert.DeserializeObject<TicketModel>(line.Substring(line.IndexOf('{')));
@@ -65,6 +66,9 @@ namespace RenteVan.Tests
                 Assert.Equal(new[] { "a@x.example", "b@y.example" }, ticket.cc_emails);
                 Assert.Equal(("GM001-500G", "L42"), (ticket.custom_fields.product_code_no, ticket.custom_fields.lot_no));
                 Assert.Equal(new[] { "ValmeVan Price List App" }, ticket.tags);
+
+                shown = Say("Ok", "type txtEmail asha", "tap btnTicketCreate");
+                Assert.Contains("** Something Goes Wrong !: Unable to Raise Ticket email must be an address", shown);
             }
         }
     }

@@ -9,6 +9,7 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.Hosting;
 using Newtonsoft.Json;
 using RenteVan.Model;
+using SQLite;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -16,8 +17,8 @@ using Xunit;
 namespace RenteVan.Tests
 {
     /// <summary>
-    /// Starts the app on the stand-in phone, on a database folder of its own, and reads what the
-    /// phone shows.
+    /// Starts the app on the stand-in phone, on a new database in a folder of the test run's own,
+    /// and reads what the phone shows.
     /// </summary>
     public abstract class PhoneTest : IDisposable
     {
@@ -29,11 +30,16 @@ namespace RenteVan.Tests
         static PhoneTest()
         {
             Environment.SetEnvironmentVariable("RENTEVAN_API_URL", ApiServer.Url + "/P_L/api/");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory().FullName);
         }
 
         protected PhoneTest()
         {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory().FullName);
+            using (SQLiteConnection database = new SQLiteConnection(Path.Combine(Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"), dbConstants.DatabaseFilename)))
+            {
+                database.DropTable<PRODUCT>();
+                database.DropTable<VERSION>();
+            }
             Console.SetOut(screen);
             started = Start();
         }

@@ -31,13 +31,15 @@ namespace eTracker.Database
             }
         }
 
+        static SQLiteConnection sqliteCon;
+
         public static SQLiteConnection SqliteCon
         {
             get
             {
-                // Each access opens a new connection and nothing here closes it, so every call in
-                // this class works on its own connection.
-                return new SQLiteConnection(DatabasePath, Flags, true);
+                // The first access opens the connection, and every later call shares it.
+                if(sqliteCon == null) sqliteCon = new SQLiteConnection(DatabasePath, Flags, true);
+                return sqliteCon;
             }
         }
 
