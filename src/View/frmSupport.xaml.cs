@@ -183,7 +183,7 @@ namespace RenteVan.View
             catch (Exception ex)
             {
 
-                // Any failure, including one from the submit call, ends here with a generic
+                // Any exception, including one from the submit call, ends here with a generic
                 // message. The ticket data is not kept for a retry.
                 await DisplayAlert("ERROR", "Something Goes Wrong !", "Ok");
             }
