@@ -43,8 +43,6 @@ namespace RenteVan
         /// </summary>
         public async void CheckUpdate()
         {
-            clsAPI api = new clsAPI();
-            m_Device _clsDevice = new m_Device();
             try
             {
                 if (Connectivity.NetworkAccess == NetworkAccess.Internet)
@@ -251,7 +249,6 @@ namespace RenteVan
                     PRODUCT _product = (PRODUCT)lsData.SelectedItem;
 
                     string action = await DisplayActionSheet(_product.CODE_NAME + System.Environment.NewLine + " Page No: " + _product.PAGE, "Cancel", "More Info", new string[] { "TD", "MSDS","On Web", "Support"});
-                    string WebUrl = string.Empty;
                     switch (action)
                     {
                         case "TD":

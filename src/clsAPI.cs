@@ -88,8 +88,7 @@ namespace RenteVan
             try
             {
                 var response = await client.PostAsJsonAsync(strBaseAddress + "Ticket/Raise", ticket);
-                TicketResponse objResponse = JsonConvert.DeserializeObject<TicketResponse>(await response.Content.ReadAsStringAsync());
-                return objResponse;
+                return JsonConvert.DeserializeObject<TicketResponse>(await response.Content.ReadAsStringAsync());
 
             }
             catch (Exception ex)

@@ -28,7 +28,6 @@ namespace RenteVan
                 this.txtName.Text = pRODUCT.NAME;
                 this.txtUsages.Text = pRODUCT.USAGES;
                 this.txtInformation.Text = pRODUCT.INFO;
-                this.txtInformation.Text = pRODUCT.INFO;
                 this.txtPageNo.Text = pRODUCT.PAGE;
                 this.txtGroup.Text = pRODUCT.Group_N;
                 this.txtHSN.Text = pRODUCT.HSN;
