@@ -233,9 +233,8 @@ namespace RenteVan
         private void ProcessMsgHander_HttpReceiveProgress(object sender, System.Net.Http.Handlers.HttpProgressEventArgs e)
         {
         }
-        private void btnBack_Clicked(object sender, EventArgs e)
+        private void btnClose_Clicked(object sender, EventArgs e)
         {
-            // This is the handler for the "Close App" button.
             System.Diagnostics.Process.GetCurrentProcess().CloseMainWindow();
         }
         private async void lsData_ItemSelected(object sender, SelectedItemChangedEventArgs e)
