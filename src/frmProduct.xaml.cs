@@ -16,21 +16,21 @@ namespace RenteVan
         /// <summary>
         /// Labels are filled in order, so if one assignment throws, the ones after it stay empty.
         /// </summary>
-        public frmProduct(RenteVan.Model.PRODUCT pRODUCT)
+        public frmProduct(RenteVan.Model.PRODUCT product)
         {
             InitializeComponent();
             try
             {
-                this.txtCode.Text = pRODUCT.CODE;
-                this.txtPackSize.Text = pRODUCT.PACK;
-                this.txtQty.Text = pRODUCT.QTY;
-                this.txtPrice.Text = pRODUCT.PRICE;
-                this.txtName.Text = pRODUCT.NAME;
-                this.txtUsages.Text = pRODUCT.USAGES;
-                this.txtInformation.Text = pRODUCT.INFO;
-                this.txtPageNo.Text = pRODUCT.PAGE;
-                this.txtGroup.Text = pRODUCT.Group_N;
-                this.txtHSN.Text = pRODUCT.HSN;
+                this.txtCode.Text = product.CODE;
+                this.txtPackSize.Text = product.PACK;
+                this.txtQty.Text = product.QTY;
+                this.txtPrice.Text = product.PRICE;
+                this.txtName.Text = product.NAME;
+                this.txtUsages.Text = product.USAGES;
+                this.txtInformation.Text = product.INFO;
+                this.txtPageNo.Text = product.PAGE;
+                this.txtGroup.Text = product.Group_N;
+                this.txtHSN.Text = product.HSN;
             }
             catch (Exception ex)
             {
