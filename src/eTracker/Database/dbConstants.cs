@@ -24,7 +24,7 @@ namespace eTracker.Database
         {
             get
             {
-                if(Device.RuntimePlatform == "iOS")
+                if(Device.RuntimePlatform == Device.iOS)
                     return Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), DatabaseFilename);
                 else
                     return Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), DatabaseFilename);
